@@ -77,9 +77,11 @@ public class Scene
             Engine.Frame();
     }
 
+    public float[] Tiles() => background.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position.x).ToArray();
+
     public string Status()
     {
-        float[] tiles = background.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position.x).ToArray();
+        float[] tiles = Tiles();
         return $"t={Engine.time:F2} camera={camera.transform.position.x:F2} diver={diver.transform.position.x:F2}"
             + $" label={inventory.itemCountLabel.text} bubbles={Engine.Live<BubbleMovement>().Count}"
             + $" coins={Engine.Live<CoinBehavior>().Count} auto={(CameraMovement.isAutomatic ? "on" : "off")}"

@@ -17,24 +17,24 @@ public class GameTests
         Engine.Frame();
     }
 
-    float BurstLength() => Enumerable.Range(0, steps.getLength()).Sum(i => steps.getStepAt(i).x);
+    float[] Steps() => Enumerable.Range(0, steps.getLength()).Select(i => steps.getStepAt(i).x).ToArray();
+
+    float BurstLength() => Steps().Sum();
 
     float[] Xs<T>() where T : Component => Engine.Live<T>().Select(c => c.transform.position.x).ToArray();
-
-    float[] Tiles() => scene.background.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.position.x).ToArray();
 
     [Fact]
     public void BackgroundTilesCoverTheViewAndWrapAtItsEdges()
     {
         Engine.Frame();
         // Half-width 6.67, tiles 4 wide: 5 clones from x 0, then the rightmost wraps to the left.
-        Assert.Equal(new[] { -4f, 0f, 4f, 8f, 12f }, Tiles());
+        Assert.Equal(new[] { -4f, 0f, 4f, 8f, 12f }, scene.Tiles());
         Assert.Null(scene.background.GetComponent<SpriteRenderer>());
         Engine.Frame();
-        Assert.Equal(new[] { -8f, -4f, 0f, 4f, 8f }, Tiles());
+        Assert.Equal(new[] { -8f, -4f, 0f, 4f, 8f }, scene.Tiles());
         scene.camera.transform.position = new Vector3(4, 0, -10);
         Engine.Frame();
-        Assert.Equal(new[] { -4f, 0f, 4f, 8f, 12f }, Tiles());
+        Assert.Equal(new[] { -4f, 0f, 4f, 8f, 12f }, scene.Tiles());
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class GameTests
     [Fact]
     public void MotionStepsPeakAtTheMiddleAndAddUpToAboutTravelDist()
     {
-        float[] xs = Enumerable.Range(0, steps.getLength()).Select(i => steps.getStepAt(i).x).ToArray();
+        float[] xs = Steps();
         Assert.Equal(15, Array.IndexOf(xs, xs.Max()));
         Assert.Equal(2, BurstLength(), 0.1);
     }
