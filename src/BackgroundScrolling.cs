@@ -81,7 +81,7 @@ public class BackgroundScrolling : MonoBehaviour
 			GameObject firstOfElement = cloneElements[1].gameObject;
 			GameObject lasElement = cloneElements[cloneElements.Length-1].gameObject;
 
-			float halfOfWidth = lasElement.GetComponent<SpriteRenderer>().bounds.extents.x - Compress;
+			float halfOfWidth = lasElement.GetComponent<SpriteRenderer>().bounds.extents.x - Compress / 2;
 
 			// Only one tile moves per frame, so the camera must not outrun a tile width in a
 			// single frame.

@@ -7,6 +7,7 @@ public class BubbleMovement : MonoBehaviour
     public float speed;
     public float wiggle;
     public Camera mainCamera;
+    static System.Random rand = new System.Random();
 
     // Start is called before the first frame update
     void Start()
@@ -19,7 +20,6 @@ public class BubbleMovement : MonoBehaviour
     {
         Vector3 pos = this.transform.position;
         pos.y += this.speed;
-        System.Random rand = new System.Random();
         // Integer division: Next(-500, 500)/500 is -1 for -500 and 0 otherwise, so the sideways
         // step is either -wiggle or zero.
         pos.x += this.wiggle * rand.Next(-500, 500)/500;

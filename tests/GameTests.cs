@@ -35,6 +35,11 @@ public class GameTests
         scene.camera.transform.position = new Vector3(4, 0, -10);
         Engine.Frame();
         Assert.Equal(new[] { -4f, 0f, 4f, 8f, 12f }, scene.Tiles());
+        scene = new Scene();
+        scene.camera.GetComponent<BackgroundScrolling>().Compress = 1;
+        Engine.Frame();
+        // Compress 1 spaces tiles 3 apart, and the wrapped tile keeps that spacing.
+        Assert.Equal(new[] { -3f, 0f, 3f, 6f, 9f, 12f }, scene.Tiles());
     }
 
     [Fact]
