@@ -71,6 +71,12 @@ public class Scene
         controller.canvas = canvasObject.AddComponent<Canvas>();
     }
 
+    public void Press(KeyCode key)
+    {
+        Input.Press(key);
+        Engine.Frame();
+    }
+
     public void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds * 60); i++)
@@ -101,12 +107,10 @@ static class Program
             switch (words.FirstOrDefault())
             {
                 case "pageup":
-                    Input.Press(KeyCode.PageUp);
-                    Engine.Frame();
+                    scene.Press(KeyCode.PageUp);
                     break;
                 case "pagedown":
-                    Input.Press(KeyCode.PageDown);
-                    Engine.Frame();
+                    scene.Press(KeyCode.PageDown);
                     break;
                 case "click" when words.Length == 3:
                     Input.Click(new Vector3(float.Parse(words[1]), float.Parse(words[2])));

@@ -11,12 +11,6 @@ public class GameTests
     Scene scene = new Scene();
     MotionSteps steps = new MotionSteps(2, 0.3f, 30);
 
-    void Press(KeyCode key)
-    {
-        Input.Press(key);
-        Engine.Frame();
-    }
-
     float[] Steps() => Enumerable.Range(0, steps.getLength()).Select(i => steps.getStepAt(i).x).ToArray();
 
     float BurstLength() => Steps().Sum();
@@ -45,11 +39,11 @@ public class GameTests
     [Fact]
     public void PageUpSwimsCameraAndDiverTogetherOneBurstAtATime()
     {
-        Press(KeyCode.PageUp);
+        scene.Press(KeyCode.PageUp);
         Assert.Equal(steps.getStepAt(0).x, scene.camera.transform.position.x);
         Assert.Equal(-3 + steps.getStepAt(0).x, scene.diver.transform.position.x);
         Engine.Frame();
-        Press(KeyCode.PageUp);
+        scene.Press(KeyCode.PageUp);
         scene.Wait(1);
         Assert.Equal(new[] { "Swimming" }, scene.diver.GetComponent<Animator>().triggers);
         Assert.Equal(1, scene.swimSound.plays);
@@ -60,10 +54,10 @@ public class GameTests
     [Fact]
     public void PageDownRepeatsBurstsUntilPressedAgain()
     {
-        Press(KeyCode.PageDown);
+        scene.Press(KeyCode.PageDown);
         Assert.True(CameraMovement.isAutomatic);
         scene.Wait(2.1f);
-        Press(KeyCode.PageDown);
+        scene.Press(KeyCode.PageDown);
         Assert.False(CameraMovement.isAutomatic);
         scene.Wait(2);
         Assert.Equal(3, scene.swimSound.plays);
@@ -122,7 +116,7 @@ public class GameTests
         Assert.Equal("Coins", scene.inventory.itemCountLabel.text);
         for (int i = 0; i < 6; i++)
         {
-            Press(KeyCode.PageUp);
+            scene.Press(KeyCode.PageUp);
             scene.Wait(1);
         }
         Assert.Equal("2", scene.inventory.itemCountLabel.text);
