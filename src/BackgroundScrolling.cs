@@ -79,24 +79,24 @@ public class BackgroundScrolling : MonoBehaviour
 		{
 
 			GameObject firstOfElement = cloneElements[1].gameObject;
-			GameObject lasElement = cloneElements[cloneElements.Length-1].gameObject;
+			GameObject lastElement = cloneElements[cloneElements.Length-1].gameObject;
 
-			float halfOfWidth = lasElement.GetComponent<SpriteRenderer>().bounds.extents.x - Compress / 2;
+			float halfOfWidth = lastElement.GetComponent<SpriteRenderer>().bounds.extents.x - Compress / 2;
 
 			// Only one tile moves per frame, so the camera must not outrun a tile width in a
 			// single frame.
-			if (transform.position.x + Boundaries.x > lasElement.transform.position.x + halfOfWidth)
+			if (transform.position.x + Boundaries.x > lastElement.transform.position.x + halfOfWidth)
 			{
 
 				firstOfElement.transform.SetAsLastSibling();
-				firstOfElement.transform.position = new Vector3(lasElement.transform.position.x + (halfOfWidth*2), lasElement.transform.position.y, lasElement.transform.position.z);
+				firstOfElement.transform.position = new Vector3(lastElement.transform.position.x + (halfOfWidth*2), lastElement.transform.position.y, lastElement.transform.position.z);
 
 			}
 			else if (transform.position.x - Boundaries.x < firstOfElement.transform.position.x - halfOfWidth)
 			{
 
-				lasElement.transform.SetAsFirstSibling();
-				lasElement.transform.position = new Vector3(firstOfElement.transform.position.x - (halfOfWidth*2), firstOfElement.transform.position.y, firstOfElement.transform.position.z);
+				lastElement.transform.SetAsFirstSibling();
+				lastElement.transform.position = new Vector3(firstOfElement.transform.position.x - (halfOfWidth*2), firstOfElement.transform.position.y, firstOfElement.transform.position.z);
 
 			}
 		}
