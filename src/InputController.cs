@@ -41,7 +41,7 @@ public class InputController : MonoBehaviour
             float x = mousePos.x;
             float y = mousePos.y;
 
-            RectTransform rt = (RectTransform)canvas.GetComponent<RectTransform>();
+            RectTransform rt = canvas.GetComponent<RectTransform>();
             float width = rt.rect.width;
             float height = rt.rect.height;
 
@@ -52,7 +52,7 @@ public class InputController : MonoBehaviour
             Vector3 pos;
             // Maps the pointer from canvas pixels to world x: 0 gives the left edge, width the
             // right edge, shifted by the camera's x.
-            pos.x = (float)((x / width * mainAspectRatio * 2 * mainOrtho) - (mainAspectRatio * mainOrtho)) + cameraX;
+            pos.x = (x / width * mainAspectRatio * 2 * mainOrtho) - (mainAspectRatio * mainOrtho) + cameraX;
             // Example: orthoSize 5, y equal to half the height gives 0; the mapping assumes the
             // camera sits at y = 0.
             pos.y = 2 * mainOrtho * (y / height) - mainOrtho;
